@@ -184,6 +184,13 @@ namespace PlaceKit
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpPlaceholders;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpGeneral;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup grpBralaNo;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnCreate;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnFill;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnFinalize;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnGuide;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnSettings;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnAbout;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnHire;
     }
 
     partial class ThisRibbonCollection

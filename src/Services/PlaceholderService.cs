@@ -144,7 +144,7 @@ namespace PlaceKit.Services
                 token,
                 placeholder => ConvertToText(
                     placeholder.Control,
-                    emptyPlaceholders == EmptyPlaceholderAction.ReplaceWithMarker ? pattern.Format(placeholder.Name) : null));
+                    emptyPlaceholders == EmptyPlaceholderAction.KeepMarkers ? pattern.Format(placeholder.Name) : null));
         }
 
         public bool SelectPlaceholder(Document document, string name, int occurrence)

@@ -15,6 +15,7 @@ public sealed partial class TaskPaneService : ITaskPaneService
     private const int PaneWidth = 380;
     private const double DefaultDpi = 96;
     private readonly Func<CustomTaskPaneCollection> _taskPanes;
+    private readonly Dictionary<EditorViewModel, CustomTaskPane> _panes;
 
     public TaskPaneService(Func<CustomTaskPaneCollection> taskPanes)
     {

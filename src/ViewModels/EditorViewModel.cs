@@ -349,7 +349,7 @@ namespace PlaceKit.ViewModels
             // The view model only records the wish to move; its host reads RequestedPlacement
             // after Close and reopens the editor in the other place.
             RequestedPlacement = IsInSidePanel ? EditorPlacement.Window : EditorPlacement.SidePanel;
-            Close();
+            Close(null);
         }
 
         private bool ConfirmDiscardChanges()
