@@ -1,11 +1,29 @@
 // Stand-in for the parts of Word's object model that PlaceKit uses and that
 // src/Microsoft/Office/Interop/Word does not declare: plain interfaces with only the members
 // PlaceKit calls, compiled into PlaceKit. stubs/WordHost implements them over an in-memory document.
+using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Word
 {
+    /// <summary>
+    /// Word's interop assembly is not here, and nothing else carries Word's types: in this build the
+    /// attribute that marks src's Word types as embedded copies of that assembly's is a plain one,
+    /// so that the stand-in Word and the tests can implement and name them.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Enum)]
+    internal sealed class TypeIdentifierAttribute : Attribute
+    {
+        public TypeIdentifierAttribute()
+        {
+        }
+
+        public TypeIdentifierAttribute(string scope, string identifier)
+        {
+        }
+    }
+
     /// <summary>
     /// A COM interface with Word's document Guid, as in Word's own interop, so that calls to
     /// _Document's by-ref members may pass plain values.
