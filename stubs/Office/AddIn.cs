@@ -13,7 +13,6 @@ namespace Microsoft.Office.Core
     // Office's own numbers.
     public enum RibbonControlSize
     {
-        RibbonControlSizeRegular = 0,
         RibbonControlSizeLarge = 1,
     }
 
