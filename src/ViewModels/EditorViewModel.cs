@@ -280,10 +280,10 @@ namespace PlaceKit.ViewModels
 
         private void Save()
         {
-            SaveChanges();
+            var saved = SaveChanges();
             // The side panel stays open and reloads so the saved values become the new originals;
-            // a window just closes.
-            if (IsInSidePanel) Reload(); else Close(true);
+            // a window closes, unless the save was canceled.
+            if (IsInSidePanel) Reload(); else if (saved) Close(true);
         }
 
         private void SaveAndFinalize()

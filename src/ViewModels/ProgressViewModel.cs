@@ -78,8 +78,8 @@ namespace PlaceKit.ViewModels
         public void Update(ProgressInfo progress)
         {
             // Total is raised to Current so the text never reads like "7 of 5" when the reported
-            // total lags behind.
-            Total = Math.Max(progress.Total, progress.Current);
+            // total lags behind; an unknown total of zero or less stays unknown.
+            Total = progress.Total <= 0 ? progress.Total : Math.Max(progress.Total, progress.Current);
             Current = progress.Current;
         }
 
