@@ -256,8 +256,7 @@ namespace PlaceKit.ViewModels
         {
             // Each Locate call steps to the next occurrence, so repeated clicks cycle through
             // every place the name is used.
-            var bookmark = item.TakeNextOccurrence();
-            if (!_document.SelectPlaceholder(item.Name, bookmark))
+            if (!_document.SelectPlaceholder(item.Name, item.TakeNextOccurrence()))
             {
                 _dialogs.ShowMessage(Caption, string.Format("\"{0}\" is no longer in the document. The list will be reloaded.", item.Name), MessageKind.Information);
                 // A placeholder that can no longer be selected means the document changed under

@@ -54,11 +54,11 @@ namespace PlaceKit.ViewModels
 
         public int TakeNextOccurrence()
         {
-            var bookmark = _nextOccurrence;
+            var occurrence = _nextOccurrence;
             // Wraps back to the first occurrence. Occurrences must be at least one, or the modulo
             // throws DivideByZeroException.
             _nextOccurrence = (_nextOccurrence + 1) % Occurrences;
-            return bookmark;
+            return occurrence;
         }
 
         private static bool Contains(string text, string term) => text != null && text.IndexOf(term, StringComparison.CurrentCultureIgnoreCase) >= 0;
