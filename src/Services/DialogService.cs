@@ -149,7 +149,7 @@ public sealed class DialogService : IDialogService
         {
             // The helper is needed only for its side effect: setting Owner gives this WPF window a
             // Win32 owner, Word's main window.
-            var helper = new System.Windows.Interop.WindowInteropHelper(window) { Owner = mainWindow };
+            new System.Windows.Interop.WindowInteropHelper(window) { Owner = mainWindow };
             return;
         }
 

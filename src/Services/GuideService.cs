@@ -97,14 +97,13 @@ namespace PlaceKit.Services
             document.Content.Text = string.Join("\r", content.Select(paragraph => paragraph.text));
 
             int index = 0;
-            (Kind kind, string text) current = default;
             Range table = null;
 
             // Entry text must not hold "\r", or paragraphs and entries fall out of step and the
             // index runs past the list.
             foreach (Paragraph element in document.Paragraphs)
             {
-                (current.kind, current.text) = content[index++];
+                var current = content[index++];
                 element.Range.set_Style(StyleOf(current.kind));
 
                 switch (current.kind)

@@ -160,8 +160,7 @@ namespace PlaceKit.Services
                 // The occurrence wraps around, so callers can step through repeats by incrementing
                 // it; with 3 matches, occurrence 4 selects the second one. A negative occurrence
                 // yields a negative index and throws.
-                var selected = occurrences[occurrence % occurrences.Count].Control.Range;
-                selected.Select();
+                occurrences[occurrence % occurrences.Count].Control.Range.Select();
                 return true;
             }
             catch (System.Runtime.InteropServices.COMException exception)
